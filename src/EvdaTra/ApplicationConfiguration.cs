@@ -1,0 +1,18 @@
+using System.Windows.Forms;
+
+namespace EvdaTra
+{
+	internal static class ApplicationConfiguration
+	{
+		/// <summary>
+		/// Must run before any window is created. SetCompatibleTextRenderingDefault throws once one
+		/// exists.
+		/// </summary>
+		public static void Initialize()
+		{
+			Application.EnableVisualStyles();
+			Application.SetCompatibleTextRenderingDefault(false);
+			Application.SetHighDpiMode(HighDpiMode.SystemAware);
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using System.Xml.Serialization;
+
+namespace EvdaTra;
+
+
+/// <summary>
+/// Declares no members, so instances hold no state.
+/// </summary>
+public class FileSettingReader
+{
+}
