@@ -228,7 +228,7 @@ namespace JaldeNia.Progress
             var current = _documentProgress.GetTotalPercentDouble(value);
             // Truncated, not rounded: with 3 documents, document 1 half done gives 33.33 + 16.67 -
             // rounding error = 49.
-            return Convert.ToInt32(Math.Truncate(_previousDocumentsPercent + ((100.0d / _documentCount) * current)));
+            return Convert.ToInt32(System.Math.Truncate(_previousDocumentsPercent + ((100.0d / _documentCount) * current)));
         }
 
         public double GetTotalPercentDouble(int value)
@@ -264,7 +264,7 @@ namespace JaldeNia.Progress
 
         private void FireProgress(double percentInCurrentDocument)
         {
-            var newProgress = Convert.ToInt32(Math.Truncate(_previousDocumentsPercent + (100.0d / _documentCount * percentInCurrentDocument)));
+            var newProgress = Convert.ToInt32(System.Math.Truncate(_previousDocumentsPercent + (100.0d / _documentCount * percentInCurrentDocument)));
 
             // Only a higher whole percent is raised, so listeners never see progress go back or
             // repeat.

@@ -867,7 +867,7 @@ namespace JaldeNia.Globalization.WordBreaker
                         }
                         else
                         {
-                            fileType = WordBoundary.MainFinal;
+                            goto default;
                         }
                         break;
                     default:

@@ -1,0 +1,11 @@
+namespace JaldeNia.Logging
+{
+    public enum LogLevel
+    {
+        Message,
+        Error,
+        Warning,
+        Completed,
+        Aborted,
+    }
+}
