@@ -12,7 +12,9 @@ namespace EvdaTra
 		{
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
+#if !NETFRAMEWORK
 			Application.SetHighDpiMode(HighDpiMode.SystemAware);
+#endif
 		}
 	}
 }

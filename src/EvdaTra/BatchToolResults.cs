@@ -325,13 +325,13 @@ namespace EvdaTra
             }
 
             SimpleRtfGenerator textBuilder = new SimpleRtfGenerator();
-            textBuilder.FontName = Font.Name;
-            textBuilder.FontSize = Font.Size;
+            textBuilder.FontName = font.Name;
+            textBuilder.FontSize = font.Size;
 
             textBuilder.DefaultForeColor = SystemColors.WindowText;
             textBuilder.AddColor(Color.Red);
 
-            textBuilder.AddRun(Properties.Resources.BatchTool_Result_StatusDetails_Title_Heading,
+            textBuilder.AddRun(string.Format(Properties.Resources.BatchTool_Result_StatusDetails_Title_Heading, System.IO.Path.GetFileName(result.DocumentPath)),
                 true, false, false, 0);
             textBuilder.AddLineBreak();
 
@@ -454,6 +454,19 @@ namespace EvdaTra
         }
 
 
+        /// <summary>
+        /// Enter on a row opens the same details as its "More information" button.
+        /// </summary>
+        private void OnUserGridKeyDownImpl(KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Enter && ctlResults.CurRow != null)
+            {
+                e.Handled = true;
+                OnDetailsButtonClickedImpl(ctlResults.CurRow.Index, 0);
+            }
+        }
+
+
         private void OnGridRequestCellTooltip(object sender,
             iGRequestCellToolTipTextEventArgs e)
         {
@@ -554,8 +567,9 @@ namespace EvdaTra
             //
             // imageList1
             //
-            this.imageList1.ImageStream =
-                ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
+            // The images are added from the program's resources: an image list stream is not portable.
+            this.imageList1.Images.AddRange(new System.Drawing.Image[] { Properties.Resources.success_16,
+                Properties.Resources.notice_16, Properties.Resources.error, Properties.Resources.notice_16, Properties.Resources.delete_16 });
             this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList1.Images.SetKeyName(0, "green_checkbox_16.png");
             this.imageList1.Images.SetKeyName(1, "warning.png");

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Ookii.Dialogs.WinForms;
 using TenTec.Windows.iGridLib;
 
 namespace EvdaTra

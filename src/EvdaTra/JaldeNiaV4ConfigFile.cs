@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Ookii.Dialogs.WinForms;
 using TenTec.Windows.iGridLib;
 
 namespace EvdaTra

@@ -1,6 +1,5 @@
 	using System;
 	using System.IO;
-	using Ookii.Dialogs.WinForms;
 	using TenTec.Windows.iGridLib;
 
 	namespace EvdaTra

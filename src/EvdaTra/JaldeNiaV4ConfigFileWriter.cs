@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Text;
-using Ookii.Dialogs.WinForms;
 using TenTec.Windows.iGridLib;
 
 namespace EvdaTra

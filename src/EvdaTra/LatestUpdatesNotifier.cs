@@ -283,14 +283,14 @@ namespace EvdaTra
 
       private void DeleteRegistryValue()
       {
-         // Opened read-only via OpenSubKey without the writable flag; any failure to delete is
-         // swallowed so the manual check still proceeds.
+         // Opened for writing; any failure to delete is swallowed so the manual check still
+         // proceeds.
          using (RegistryKey hklm = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Registry64))
          {
             RegistryKey versionCheckRegKey = null;
             try
             {
-               versionCheckRegKey = hklm.OpenSubKey(AppHelpers.VersionUpdateCheckRegKeyPath);
+               versionCheckRegKey = hklm.OpenSubKey(AppHelpers.VersionUpdateCheckRegKeyPath, true);
                if (versionCheckRegKey != null)
                {
                   RegistryHelpers.DeleteValue(versionCheckRegKey, AppHelpers.NextVersionCheckDateValueName);

@@ -1,8 +1,5 @@
 using System;
-#if NETFRAMEWORK
-#else
 using Microsoft.Win32;
-#endif
 
 namespace EvdaTra
 {

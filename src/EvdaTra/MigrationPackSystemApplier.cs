@@ -1023,7 +1023,7 @@ namespace EvdaTra
         private static bool IsPathInsideFolder(string folderPath, string path)
         {
             string fullFolderPath = Path.GetFullPath(folderPath);
-            if (!Path.EndsInDirectorySeparator(fullFolderPath))
+            if (!fullFolderPath.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
                 fullFolderPath += Path.DirectorySeparatorChar;
             }

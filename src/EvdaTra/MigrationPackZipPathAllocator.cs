@@ -66,11 +66,10 @@ namespace EvdaTra
 			public override int GetHashCode()
 			{
 				int hash = 17;
-				// The path hash uses the default case-sensitive GetHashCode, while Equals ignores
-				// case, so keys differing only in case may land in different hash buckets. The
-				// arithmetic is unchecked and may overflow harmlessly.
+				// The path hash ignores case, as Equals does. The arithmetic is unchecked and may
+				// overflow harmlessly.
 				hash = (hash * 23) + this.SettingId.GetHashCode();
-				hash = (hash * 23) + this.FilePath.GetHashCode();
+				hash = (hash * 23) + StringComparer.OrdinalIgnoreCase.GetHashCode(this.FilePath);
 				return hash;
 			}
 		}
@@ -145,16 +144,16 @@ namespace EvdaTra
 			// New path must be allocated.
 			string defaultPath = MigrationHelpers.GetProductFolderNameForEnum(product) + "/" + filePath;
 			string resultPath = defaultPath;
-			// Collisions are checked against full archive paths, including the product folder, but
-			// the numbered path below is built from filePath alone.
+			// Collisions are checked against full archive paths, including the product folder, and
+			// the numbered path below keeps that folder.
 			if(_allocatedPaths.Contains(resultPath))
 			{
 				// Already taken, search for an unused path.
 				// Note that this case should be reserved for the special cases as new config file and folder format usually has unique paths.
 
 				// Partition the path into filename and extension parts.
-				int lastDirectorySeparatorIndex = filePath.LastIndexOfAny(_directorySeparators);
-				int fileExtensionIndex = filePath.LastIndexOf('.');
+				int lastDirectorySeparatorIndex = defaultPath.LastIndexOfAny(_directorySeparators);
+				int fileExtensionIndex = defaultPath.LastIndexOf('.');
 
 				string filenamePart;
 				string filenameExtension;
@@ -163,13 +162,13 @@ namespace EvdaTra
 				if(fileExtensionIndex > lastDirectorySeparatorIndex)
 				{
 					// A file extension contains '.' and it is not located in some parent directory.
-					filenamePart = filePath.Substring(0, fileExtensionIndex);
-					filenameExtension = filePath.Substring(fileExtensionIndex);
+					filenamePart = defaultPath.Substring(0, fileExtensionIndex);
+					filenameExtension = defaultPath.Substring(fileExtensionIndex);
 				}
 				else
 				{
 					// No file extension.
-					filenamePart = filePath;
+					filenamePart = defaultPath;
 					filenameExtension = String.Empty;
 				}
 

@@ -5,9 +5,6 @@ using System.Linq;
 using System.Threading;
 using System.Xml;
 using Microsoft.Win32;
-using EvdaTra.Workers.Migration.Products.v2;
-using EvdaTra.Workers.Migration.Products.v3;
-using EvdaTra.Workers.Migration.RegistryHandling;
 
 namespace EvdaTra
 {
@@ -418,7 +415,7 @@ namespace EvdaTra
 
                 if (!string.Equals(fileInPackPath, fileNameInFolderPath, StringComparison.OrdinalIgnoreCase))
                 {
-                    migrationPack.AddFileStorageMapping(configFileFolderSetting.Id, item.Item1, item.Item2);
+                    migrationPack.AddFileStorageMapping(configFileFolderSetting.Id, fileNameInFolderPath, fileInPackPath);
                 }
             }
 
@@ -735,7 +732,7 @@ namespace EvdaTra
                 return;
             }
 
-            // A set removes duplicate tool ids. Ids that map to Unknown are dropped, and
+            // A set removes duplicate tool ids. Ids that map to Unknown or None are dropped, and
             // non-element children such as comments are ignored.
             HashSet<MigratedTool> tools = new HashSet<MigratedTool>();
 
@@ -747,7 +744,7 @@ namespace EvdaTra
                     if (id != null)
                     {
                         MigratedTool tool = MigrationHelpers.GetEnumValueForToolId(id);
-                        if (tool != MigratedTool.Unknown)
+                        if (tool != MigratedTool.Unknown && tool != MigratedTool.None)
                         {
                             tools.Add(tool);
                         }

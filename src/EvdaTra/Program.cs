@@ -18,7 +18,7 @@ namespace EvdaTra
 			// The thread-exception handler is attached before Run, so UI-thread exceptions from
 			// the main dialog reach it.
 			ApplicationConfiguration.Initialize();
-			Application.Run(new MainDialog());
+			Application.Run(new FormTests());
 		}
 	}
 }

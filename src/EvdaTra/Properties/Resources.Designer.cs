@@ -53,11 +53,8 @@ namespace EvdaTra.Properties {
         /// <summary>
         ///   Looks up a localized string similar to The application encountered a technical problem.
         ///
-        ///Memory: {0:F0}MB
-        ///
-        ///Location: {1}
         ///Reference:
-        ///{2}
+        ///{0}
         ///.
         /// </summary>
         internal static string _Exception_Details_Template {
@@ -69,8 +66,7 @@ namespace EvdaTra.Properties {
         /// <summary>
         ///   Looks up a localized string similar to The application encountered a technical problem.
         ///
-        ///Memory: {0:F0}MB
-        ///.
+        ///{0}.
         /// </summary>
         internal static string _Exception_Message_Template {
             get {
@@ -97,9 +93,7 @@ namespace EvdaTra.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Error description: {0}
-
-        ///Adobe CS version: {1}.
+        ///   Looks up a localized string similar to Error description: {0}.
         /// </summary>
         internal static string _ExceptionDialog_ErrorDescriptionTemplate {
             get {
@@ -299,7 +293,7 @@ namespace EvdaTra.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Version {0}.{1}.
+        ///   Looks up a localized string similar to Version {0}.
         /// </summary>
         internal static string AboutBox_VersionTemplate {
             get {
@@ -1054,7 +1048,7 @@ namespace EvdaTra.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to JaldeNia Migration Pack|*.TT_Setup|All Files|*.*.
+        ///   Looks up a localized string similar to JaldeNia Migration Pack|*.zip|All Files|*.*.
         /// </summary>
         internal static string MigrationPack_FilterName {
             get {
@@ -1275,7 +1269,7 @@ namespace EvdaTra.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Latest version: {0}.
+        ///   Looks up a localized string similar to Latest version of {0}: {1}.
         /// </summary>
         internal static string VersionCheck_LatestVersion_Tpl {
             get {
