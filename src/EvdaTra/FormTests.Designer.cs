@@ -42,6 +42,8 @@ namespace EvdaTra
       button1 = new System.Windows.Forms.Button();
       btnGetSelected = new System.Windows.Forms.Button();
       btnReadZip = new System.Windows.Forms.Button();
+      btnAbout = new System.Windows.Forms.Button();
+      btnRestore = new System.Windows.Forms.Button();
       ((System.ComponentModel.ISupportInitialize)ctlToolList).BeginInit();
       SuspendLayout();
       // 
@@ -100,7 +102,7 @@ namespace EvdaTra
       // 
       btnGetSelected.Location = new System.Drawing.Point(980, 676);
       btnGetSelected.Name = "btnGetSelected";
-      btnGetSelected.Size = new System.Drawing.Size(225, 34);
+      btnGetSelected.Size = new System.Drawing.Size(225, 45);
       btnGetSelected.TabIndex = 4;
       btnGetSelected.Text = "Get selected tools...";
       btnGetSelected.UseVisualStyleBackColor = true;
@@ -109,16 +111,34 @@ namespace EvdaTra
       // 
       btnReadZip.Location = new System.Drawing.Point(764, 676);
       btnReadZip.Name = "btnReadZip";
-      btnReadZip.Size = new System.Drawing.Size(210, 34);
+      btnReadZip.Size = new System.Drawing.Size(210, 45);
       btnReadZip.TabIndex = 5;
       btnReadZip.Text = "Read zip";
       btnReadZip.UseVisualStyleBackColor = true;
+      // 
+      // btnAbout
+      // 
+      btnAbout.Location = new System.Drawing.Point(764, 727);
+      btnAbout.Name = "btnAbout";
+      btnAbout.Size = new System.Drawing.Size(210, 45);
+      btnAbout.TabIndex = 6;
+      btnAbout.UseVisualStyleBackColor = true;
+      // 
+      // btnRestore
+      // 
+      btnRestore.Location = new System.Drawing.Point(980, 727);
+      btnRestore.Name = "btnRestore";
+      btnRestore.Size = new System.Drawing.Size(225, 45);
+      btnRestore.TabIndex = 7;
+      btnRestore.UseVisualStyleBackColor = true;
       // 
       // FormTests
       // 
       AutoScaleDimensions = new System.Drawing.SizeF(10F, 25F);
       AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
       ClientSize = new System.Drawing.Size(1219, 916);
+      Controls.Add(btnRestore);
+      Controls.Add(btnAbout);
       Controls.Add(btnReadZip);
       Controls.Add(btnGetSelected);
       Controls.Add(button1);
@@ -146,5 +166,7 @@ namespace EvdaTra
     private System.Windows.Forms.Button button1;
     private System.Windows.Forms.Button btnGetSelected;
     private System.Windows.Forms.Button btnReadZip;
+    private System.Windows.Forms.Button btnAbout;
+    private System.Windows.Forms.Button btnRestore;
   }
 }

@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using TenTec.Windows.iGridLib;
+using JaldeNia.Common;
 using EvdaTra.Properties;
 
 namespace EvdaTra
@@ -50,6 +51,29 @@ namespace EvdaTra
         }
       }
 
+      ListTools(systemTools);
+
+      btnIncrease.Click += BtnIncreaseOnClick;
+      btnDecrease.Click += BtnDecreaseOnClick;
+      button1.Click += Button1OnClick;
+      btnGetSelected.Click += OnGetSelectedButtonClick;
+      btnReadZip.Click += OnReadZipButtonClick;
+      btnAbout.Text = Resources.Wizard_Button_About;
+      btnAbout.Click += (sender, e) => new AboutBox().ShowDialog(this);
+      btnRestore.Text = Resources.Wizard_StepTitle_ToolSelection_RestoreFromPack;
+      btnRestore.Click += OnRestoreButtonClick;
+      Shown += (sender, e) => LatestUpdatesNotifier.Instance.CheckForUpdates(false, this);
+
+      migrationPack.Debug();
+    }
+
+    /// <summary>
+    /// The path of the pack last read with "Read zip"; "Restore" applies it.
+    /// </summary>
+    private string? _readMigrationPackPath;
+
+    private void ListTools(HashSet<MigratedTool> systemTools)
+    {
       List<MigratedTool> allTools = MigrationHelpers.GetSortedToolList();
 
       try
@@ -70,23 +94,31 @@ namespace EvdaTra
       {
         ctlToolList.EndUpdate();
       }
-
-      btnIncrease.Click += BtnIncreaseOnClick;
-      btnDecrease.Click += BtnDecreaseOnClick;
-      button1.Click += Button1OnClick;
-      btnGetSelected.Click += OnGetSelectedButtonClick;
-      btnReadZip.Click += OnReadZipButtonClick;
-
-      migrationPack.Debug();
     }
 
     private void OnReadZipButtonClick(object sender, EventArgs e)
     {
-      string zipFilePath = @"C:\Users\jdoe\Desktop\migrationpack.zip";
-      new MigrationPackZipReader().Read(zipFilePath, CancellationToken.None).Debug();
+      using OpenFileDialog dialog = new() { Title = Resources.Wizard_StepTitle_PackLocation_RestoreFromPack, Filter = Resources.MigrationPack_FilterName };
+      if (dialog.ShowDialog(this) != DialogResult.OK)
+      {
+        return;
+      }
+
+      string zipFilePath = dialog.FileName;
+      MigrationPack migrationPack = new MigrationPackZipReader().Read(zipFilePath, CancellationToken.None);
+      migrationPack.Debug();
+      _readMigrationPackPath = zipFilePath;
+      ctlToolList.ClearList();
+      ListTools(migrationPack.Tools);
+
+      string jaldeNiaV3ConfigFilePath = AppHelpers.GetJaldeNiaV3ConfigFileLocation();
+      if (!File.Exists(jaldeNiaV3ConfigFilePath))
+      {
+        return;
+      }
 
       JaldeNiaV3ConfigFileReader jaldeNiaV3ConfigFileReader = new();
-      JaldeNiaV3ConfigFile cfg = jaldeNiaV3ConfigFileReader.Read(@"C:\Users\jdoe\OneDrive\Документы\JaldeNia\JaldeNia.cfg");
+      JaldeNiaV3ConfigFile cfg = jaldeNiaV3ConfigFileReader.Read(jaldeNiaV3ConfigFilePath);
       foreach (JaldeNiaV3ConfigFile.Setting setting in cfg.Settings)
       {
       }
@@ -94,6 +126,47 @@ namespace EvdaTra
       foreach (JaldeNiaV3ConfigFile.LanguagePairSection section in cfg.LanguagePairSections)
       {
       }
+    }
+
+    private void OnRestoreButtonClick(object? sender, EventArgs e)
+    {
+      if (_readMigrationPackPath == null)
+      {
+        MessageBox.Show(Resources.Wizard_StepTitle_PackLocation_RestoreFromPack, Resources.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
+        return;
+      }
+
+      string jaldeNiaV3ConfigFilePath = AppHelpers.GetJaldeNiaV3ConfigFileLocation();
+      string jaldeNiaV3FolderPath = string.IsNullOrEmpty(jaldeNiaV3ConfigFilePath) ? null : Path.GetDirectoryName(jaldeNiaV3ConfigFilePath);
+      string jaldeNiaPlusConfigFilePath = AppHelpers.GetJaldeNiaPlusConfigFileLocation();
+      string jaldeNiaPlusFolderPath = string.IsNullOrEmpty(jaldeNiaPlusConfigFilePath) ? null : AppHelpers.GetJaldeNiaPlusFolderPath();
+      MigrationPackSystemApplier applier = new(jaldeNiaV3ConfigFilePath, jaldeNiaV3FolderPath, jaldeNiaPlusConfigFilePath, jaldeNiaPlusFolderPath);
+      HashSet<MigratedTool> selected = ctlToolList.GetSelectedTools();
+      ShowResults(_readMigrationPackPath, () => applier.Apply(_readMigrationPackPath, selected, new List<Tuple<IMigrationPackConfigSetting, string>>(), CancellationToken.None));
+    }
+
+    /// <summary>
+    /// Runs the work on the pack and shows its outcome in the results dialog.
+    /// </summary>
+    private void ShowResults(string migrationPackFilePath, Action work)
+    {
+      BatchDocumentProcessingResults result = new() { DocumentPath = migrationPackFilePath, OverallStatus = DocumentProcessingStatus.Success };
+      try
+      {
+        work();
+      }
+      catch (OperationCanceledException)
+      {
+        result.OverallStatus = DocumentProcessingStatus.Cancelled;
+      }
+      catch (Exception ex)
+      {
+        result.OverallStatus = DocumentProcessingStatus.Failed;
+        result.Exception = ex;
+      }
+
+      using BatchToolResults resultsDialog = new() { Results = new List<BatchDocumentProcessingResults> { result } };
+      resultsDialog.ShowDialog(this);
     }
 
     private void OnGetSelectedButtonClick(object sender, EventArgs e)
@@ -132,8 +205,14 @@ namespace EvdaTra
       {
       }
 
+      using SaveFileDialog dialog = new() { Title = Resources.Wizard_StepTitle_PackLocation_CreatePack, Filter = Resources.MigrationPack_FilterName, DefaultExt = MigrationHelpers.MigrationPackExtensionNoPeriod };
+      if (dialog.ShowDialog(this) != DialogResult.OK)
+      {
+        return;
+      }
+
       MigrationPackZipWriter zipWriter = new(jaldeNiaV3ConfigFilePath, jaldeNiaV3FolderPath, jaldeNiaPlusConfigFilePath, jaldeNiaPlusFolderPath);
-      zipWriter.Write(migrationPack, selected, @"C:\Users\jdoe\Desktop\migrationpack.zip", CancellationToken.None);
+      ShowResults(dialog.FileName, () => zipWriter.Write(migrationPack, selected, dialog.FileName, CancellationToken.None));
     }
 
     private void Button1OnClick(object? sender, EventArgs e)
