@@ -23,7 +23,7 @@ echo "sample replacements" > "$v3/JaldeNia_MultiReplace.cfg"
 echo "sample correction list" > "$v3/Correction Lists/Sample.cfg"
 
 touch "$plus_install/adxregistrator.exe" "$plus_install/adxloader.dll" "$plus_install/adxloader64.dll"
-printf 'ToolPanelFocusShortcut=Ctrl+Shift+T\n' > "$appdata/JaldeNia+/configuration.txt"
+printf 'shortcut-focus-tool-panel=Ctrl+Shift+T\n' > "$appdata/JaldeNia+/configuration.txt"
 echo "<profile name=\"sample\" />" > "$appdata/JaldeNia+/Symbolizer Profiles/Sample.xml"
 
 csharp -e '
