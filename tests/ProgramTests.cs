@@ -22,6 +22,9 @@ public class ProgramTests
 {
 	static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
 
+	static void Invoke(object owner, string method, params object[] args) =>
+		owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, args);
+
 	/// <summary>
 	/// Answers the next modal dialog of type T once it is shown.
 	/// </summary>
@@ -56,10 +59,10 @@ public class ProgramTests
 			Assert.DoesNotContain(MigratedTool.JaldeNiaWordUnbreaker, tools);
 
 			var size = form.Font.Size;
-			Field<Button>(form, "btnIncrease").PerformClick();
+			Invoke(form, "BtnIncreaseOnClick", null, EventArgs.Empty);
 			Assert.Equal(size + 1, form.Font.Size);
 			form.Font = new Font(form.Font.FontFamily, 8);
-			Field<Button>(form, "btnDecrease").PerformClick();
+			Invoke(form, "BtnDecreaseOnClick", null, EventArgs.Empty);
 			Assert.Equal(8, form.Font.Size);
 		}
 		finally
@@ -118,7 +121,7 @@ public class ProgramTests
 		Assert.Equal("Failed", grid.Cells[0, 1].Value);
 		string details = null;
 		Answer<DetailedInfoDlg>(dialog => { details = dialog.DetailedInformationRtf; dialog.Close(); });
-		typeof(BatchToolResults).GetMethod("OnDetailsButtonClickedImpl", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(results, new object[] { 0, 2 });
+		Invoke(results, "OnDetailsButtonClickedImpl", 0, 2);
 		Assert.Contains("disk full", details);
 		Assert.Contains("pack.zip", details);
 	}
