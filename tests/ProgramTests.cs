@@ -9,7 +9,7 @@ using Xunit;
 
 class ClickableToolList : ToolList
 {
-	public void Click(int row)
+	public void Toggle(int row)
 	{
 		var cell = Cells[row, 0];
 		cell.Value = cell.Value is bool isChecked ? !isChecked : (object)CheckState.Unchecked;
@@ -81,15 +81,15 @@ public class ProgramTests
 		list.AddTool(MigratedTool.JaldeNiaWordMultipleReplace, true);
 		list.AddTool(MigratedTool.JaldeNiaExcelLanguageCheck, true);
 		// rows: 0 JaldeNia, 1 Word, 2 Correctomatic, 3 Multiple Replace, 4 Excel, 5 Language Check
-		list.Click(2);
+		list.Toggle(2);
 		Assert.Equal(CheckState.Indeterminate, list.GetCheckedState(list.Rows[1]));
 		Assert.Equal(CheckState.Indeterminate, list.GetCheckedState(list.Rows[0]));
-		list.Click(3);
+		list.Toggle(3);
 		Assert.Equal(CheckState.Unchecked, list.GetCheckedState(list.Rows[1]));
-		list.Click(0);
+		list.Toggle(0);
 		Assert.Equal(CheckState.Unchecked, list.GetCheckedState(list.Rows[0]));
 		Assert.Empty(list.GetSelectedTools());
-		list.Click(0);
+		list.Toggle(0);
 		Assert.Equal(3, list.GetSelectedTools().Count);
 		list.ClearList();
 		Assert.Equal(0, list.Rows.Count);
