@@ -96,12 +96,15 @@ public class ProgramTests
 	}
 
 	[Fact]
-	public void ThreadExceptionHandlerShowsTheExceptionAndGoesOnOnIgnore()
+	public void ThreadExceptionHandlerShowsTheExceptionAndItsButtonsAnswerIgnoreOrAbort()
 	{
 		string shown = null;
-		Answer<ExceptionDialog>(dialog => { shown = Field<Label>(dialog, "lblExceptionMessage").Text; dialog.DialogResult = DialogResult.Ignore; });
+		Answer<ExceptionDialog>(dialog => { shown = Field<Label>(dialog, "lblExceptionMessage").Text; Field<Button>(dialog, "btnIgnore").PerformClick(); });
 		new ThreadExceptionHandler().Application_ThreadException(null, new ThreadExceptionEventArgs(new InvalidOperationException("boom")));
 		Assert.Equal("Error description: boom", shown);
+
+		Answer<ExceptionDialog>(dialog => Field<Button>(dialog, "btnAbort").PerformClick());
+		Assert.Equal(DialogResult.Abort, AppExceptionHandler.ShowException(new InvalidOperationException("boom"), ExceptionDialogButtons.AbortIgnore));
 	}
 
 	[Fact]

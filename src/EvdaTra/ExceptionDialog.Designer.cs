@@ -64,7 +64,7 @@ namespace EvdaTra
 			// 
 			this.btnAbort.Location = new System.Drawing.Point(282, 316);
 			this.btnAbort.Name = "btnAbort";
-			this.btnAbort.Size = new System.Drawing.Size(133, 31);
+			this.btnAbort.Size = new System.Drawing.Size(133, 45);
 			this.btnAbort.TabIndex = 2;
 			this.btnAbort.Text = "Abort";
 			this.btnAbort.UseVisualStyleBackColor = true;
@@ -75,7 +75,7 @@ namespace EvdaTra
 			this.btnIgnore.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 			this.btnIgnore.Location = new System.Drawing.Point(422, 316);
 			this.btnIgnore.Name = "btnIgnore";
-			this.btnIgnore.Size = new System.Drawing.Size(133, 31);
+			this.btnIgnore.Size = new System.Drawing.Size(133, 45);
 			this.btnIgnore.TabIndex = 3;
 			this.btnIgnore.Text = "Ignore";
 			this.btnIgnore.UseVisualStyleBackColor = true;

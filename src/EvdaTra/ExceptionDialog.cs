@@ -151,8 +151,8 @@ namespace EvdaTra
 		private void OnFormClosing(object sender, FormClosingEventArgs e)
 		{
 			// Only a user close (title bar or Alt+F4) is mapped. Closes caused by setting
-			// DialogResult keep their result.
-			if (e.CloseReason == CloseReason.UserClosing)
+			// DialogResult keep their result (Mono reports those as UserClosing too).
+			if (e.CloseReason == CloseReason.UserClosing && DialogResult is DialogResult.None or DialogResult.Cancel)
 				DialogResult = (Buttons == ExceptionDialogButtons.OK ? DialogResult.OK : DialogResult.Ignore);
 		}
 
