@@ -12,11 +12,7 @@ namespace EvdaTra
       InitializeComponent();
       ctlToolList.Init(imageList1);
 
-      string jaldeNiaV3ConfigFilePath = AppHelpers.GetJaldeNiaV3ConfigFileLocation();
-      // With no config file the folder stays null, and the reader receives nulls for that product.
-      string jaldeNiaV3FolderPath = string.IsNullOrEmpty(jaldeNiaV3ConfigFilePath) ? null : Path.GetDirectoryName(jaldeNiaV3ConfigFilePath);
-      string jaldeNiaPlusConfigFilePath = AppHelpers.GetJaldeNiaPlusConfigFileLocation();
-      string jaldeNiaPlusFolderPath = string.IsNullOrEmpty(jaldeNiaPlusConfigFilePath) ? null : AppHelpers.GetJaldeNiaPlusFolderPath();
+      var (jaldeNiaV3ConfigFilePath, jaldeNiaV3FolderPath, jaldeNiaPlusConfigFilePath, jaldeNiaPlusFolderPath) = GetProductLocations();
       MigrationPackSystemReader systemReader = new(jaldeNiaV3ConfigFilePath, jaldeNiaV3FolderPath, jaldeNiaPlusConfigFilePath, jaldeNiaPlusFolderPath);
       MigrationPack migrationPack = systemReader.Read(CancellationToken.None);
 
@@ -65,6 +61,19 @@ namespace EvdaTra
       Shown += (sender, e) => LatestUpdatesNotifier.Instance.CheckForUpdates(false, this);
 
       migrationPack.Debug();
+    }
+
+    /// <summary>
+    /// This machine's config files and folders of both products.
+    /// </summary>
+    private static (string, string, string, string) GetProductLocations()
+    {
+      string jaldeNiaV3ConfigFilePath = AppHelpers.GetJaldeNiaV3ConfigFileLocation();
+      // With no config file the folder stays null, and the reader receives nulls for that product.
+      string jaldeNiaV3FolderPath = string.IsNullOrEmpty(jaldeNiaV3ConfigFilePath) ? null : Path.GetDirectoryName(jaldeNiaV3ConfigFilePath);
+      string jaldeNiaPlusConfigFilePath = AppHelpers.GetJaldeNiaPlusConfigFileLocation();
+      string jaldeNiaPlusFolderPath = string.IsNullOrEmpty(jaldeNiaPlusConfigFilePath) ? null : AppHelpers.GetJaldeNiaPlusFolderPath();
+      return (jaldeNiaV3ConfigFilePath, jaldeNiaV3FolderPath, jaldeNiaPlusConfigFilePath, jaldeNiaPlusFolderPath);
     }
 
     /// <summary>
@@ -136,10 +145,7 @@ namespace EvdaTra
         return;
       }
 
-      string jaldeNiaV3ConfigFilePath = AppHelpers.GetJaldeNiaV3ConfigFileLocation();
-      string jaldeNiaV3FolderPath = string.IsNullOrEmpty(jaldeNiaV3ConfigFilePath) ? null : Path.GetDirectoryName(jaldeNiaV3ConfigFilePath);
-      string jaldeNiaPlusConfigFilePath = AppHelpers.GetJaldeNiaPlusConfigFileLocation();
-      string jaldeNiaPlusFolderPath = string.IsNullOrEmpty(jaldeNiaPlusConfigFilePath) ? null : AppHelpers.GetJaldeNiaPlusFolderPath();
+      var (jaldeNiaV3ConfigFilePath, jaldeNiaV3FolderPath, jaldeNiaPlusConfigFilePath, jaldeNiaPlusFolderPath) = GetProductLocations();
       MigrationPackSystemApplier applier = new(jaldeNiaV3ConfigFilePath, jaldeNiaV3FolderPath, jaldeNiaPlusConfigFilePath, jaldeNiaPlusFolderPath);
       HashSet<MigratedTool> selected = ctlToolList.GetSelectedTools();
       ShowResults(_readMigrationPackPath, () => applier.Apply(_readMigrationPackPath, selected, new List<Tuple<IMigrationPackConfigSetting, string>>(), CancellationToken.None));
@@ -172,10 +178,7 @@ namespace EvdaTra
     private void OnGetSelectedButtonClick(object sender, EventArgs e)
     {
       // The system is read again on each click, so the pack reflects the current machine state.
-      string jaldeNiaV3ConfigFilePath = AppHelpers.GetJaldeNiaV3ConfigFileLocation();
-      string jaldeNiaV3FolderPath = string.IsNullOrEmpty(jaldeNiaV3ConfigFilePath) ? null : Path.GetDirectoryName(jaldeNiaV3ConfigFilePath);
-      string jaldeNiaPlusConfigFilePath = AppHelpers.GetJaldeNiaPlusConfigFileLocation();
-      string jaldeNiaPlusFolderPath = string.IsNullOrEmpty(jaldeNiaPlusConfigFilePath) ? null : AppHelpers.GetJaldeNiaPlusFolderPath();
+      var (jaldeNiaV3ConfigFilePath, jaldeNiaV3FolderPath, jaldeNiaPlusConfigFilePath, jaldeNiaPlusFolderPath) = GetProductLocations();
       MigrationPackSystemReader systemReader = new(jaldeNiaV3ConfigFilePath, jaldeNiaV3FolderPath, jaldeNiaPlusConfigFilePath, jaldeNiaPlusFolderPath);
       MigrationPack migrationPack = systemReader.Read(CancellationToken.None);
 

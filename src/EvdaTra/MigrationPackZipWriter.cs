@@ -18,14 +18,12 @@ namespace EvdaTra
     {
         private string _v3ConfigFileLocation;
         private string _v3FolderLocation;
-        private string _v4ConfigFileLocation;
         private string _v4FolderLocation;
 
         public MigrationPackZipWriter(string v3ConfigFileLocation, string v3FolderLocation, string v4ConfigFileLocation, string v4FolderLocation)
         {
             _v3ConfigFileLocation = v3ConfigFileLocation;
             _v3FolderLocation = v3FolderLocation;
-            _v4ConfigFileLocation = v4ConfigFileLocation;
             _v4FolderLocation = v4FolderLocation;
         }
 
