@@ -38,6 +38,8 @@ public class LibraryTests
 		Assert.Equal(new[] { "1 000" }, Words("1 000", WordBreakOptions.SpaceIsThousandSeparator));
 		Assert.Equal(new[] { "ab" }, Words("ab**"));
 		Assert.Equal(new[] { "ab**" }, Words("ab**", WordBreakOptions.UseFuzzySymbols));
+		Assert.Equal(new[] { "x", "5", "y", "abc" }, Words("x = -5, y = -abc"));
+		Assert.Equal(new[] { "well", "known", "a", "b" }, Words("well-known a-b"));
 		var plain = new WordBreaker().Process("well-known").CharacterWordBoundaries;
 		var interword = new WordBreaker(WordBreakOptions.HyphenMinusIsIWB).Process("well-known").CharacterWordBoundaries;
 		Assert.Equal(WordBoundary.MainFinal, plain[3].WordBoundaryAfter);
@@ -51,6 +53,8 @@ public class LibraryTests
 	{
 		Assert.Equal(new[] { "שלום", "カタカナ" }, Words("שלום カタカナ"));
 		Assert.Equal(new[] { "line", "two" }, Words("line\r\ntwo"));
+		Assert.Equal(new[] { "我", "爱", "你" }, Words("我爱你"));
+		Assert.Equal(new[] { "abc", "日" }, Words("abc日"));
 		Assert.Equal(WordBreakCategory.Hebrew_Letter, WordBreaker.StringToWordbreakCategory("HL"));
 		Assert.Equal(WordBreakCategory.None, WordBreaker.StringToWordbreakCategory("hl"));
 		Assert.Empty(new WordBreaker().Process(""));
@@ -73,7 +77,7 @@ public class LibraryTests
 	public void SimpleListSerializerRoundTripsAList()
 	{
 		var serializer = new SimpleListSerializer();
-		var list = new List<string> { "a", "x<y & z>", "last" };
+		var list = new List<string> { "a", "", "x<y & z>", "last" };
 		Assert.Equal(list, serializer.Deserialize(serializer.Serialize(list)));
 		Assert.Equal(string.Empty, serializer.Serialize(null));
 		Assert.Throws<ArgumentNullException>(() => serializer.TagName = " ");

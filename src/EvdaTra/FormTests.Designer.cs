@@ -128,7 +128,7 @@ namespace EvdaTra
       // 
       btnRestore.Location = new System.Drawing.Point(980, 727);
       btnRestore.Name = "btnRestore";
-      btnRestore.Size = new System.Drawing.Size(225, 45);
+      btnRestore.Size = new System.Drawing.Size(225, 80);
       btnRestore.TabIndex = 7;
       btnRestore.UseVisualStyleBackColor = true;
       // 

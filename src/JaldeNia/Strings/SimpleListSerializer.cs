@@ -94,8 +94,8 @@ namespace JaldeNia.Strings
 			{
 				if (m.Success)
 				{
-					// Group 1 is the text between the tags. An empty item such as "<t></t>" does
-					// not match ".+?", so it is dropped rather than returned as an empty string.
+					// Group 1 is the text between the tags; an empty item such as "<t></t>" gives an
+					// empty string.
 					results.Add(m.Groups[1].Value);
 				}
 			}
@@ -113,7 +113,7 @@ namespace JaldeNia.Strings
 			// The pattern is built once from the tag name current at the first Deserialize call
 			// and then cached; changing TagName later does not rebuild it. The lazy match with
 			// Singleline stops at the first closing tag and lets items span lines.
-			regex = new Regex($"<{this.TagName}>(.+?)</{this.TagName}>", RegexOptions.Compiled | RegexOptions.Singleline);
+			regex = new Regex($"<{this.TagName}>(.*?)</{this.TagName}>", RegexOptions.Compiled | RegexOptions.Singleline);
 		}
 	}
 }

@@ -771,8 +771,7 @@ namespace JaldeNia.Globalization.WordBreaker
                                               nextType == WordBreakCategory.Numeric)
                             {
                                 // Without the option the hyphen gives MainInitial, so the next
-                                // word starts fresh. A hyphen not preceded by a letter or digit
-                                // yields MainOther even when a word follows.
+                                // word starts fresh.
                                 if ((_options & WordBreakOptions.HyphenMinusIsIWB) == WordBreakOptions.HyphenMinusIsIWB)
                                 {
                                     fileType = WordBoundary.InterwordInitial;
@@ -789,7 +788,7 @@ namespace JaldeNia.Globalization.WordBreaker
                         }
                         else
                         {
-                            fileType = WordBoundary.MainOther;
+                            goto default;
                         }
                         break;
                     case '–':

@@ -79,8 +79,7 @@ namespace JaldeNia.Globalization.WordBreaker
                 throw new InvalidOperationException("Word.Length != charCount");
             int iWordStartIndex = 0;
             int iPrevWordBreakIndex = -1;
-            // A single-character text cannot enter the main loop, whose condition needs at least 2
-            // chars, so a one-char word is yielded here.
+            // A single-character text that is one word is yielded here.
             if (_charCount == 1 && _characterWordBoundaries[iWordStartIndex].WordBoundaryBefore == WordBoundary.MainInitial &&
                 _characterWordBoundaries[iWordStartIndex].WordBoundaryAfter == WordBoundary.MainFinal)
             {
@@ -90,7 +89,7 @@ namespace JaldeNia.Globalization.WordBreaker
 
             // Words and filler runs are yielded in text order with no gaps, so they always cover
             // the whole text from index 0 to the last char.
-            while (iWordStartIndex + 1 < _text.Length)
+            while (iWordStartIndex < _text.Length)
             {
                 while (iWordStartIndex < _charCount && _characterWordBoundaries[iWordStartIndex].WordBoundaryBefore != WordBoundary.MainInitial)
                     iWordStartIndex++;
@@ -125,8 +124,7 @@ namespace JaldeNia.Globalization.WordBreaker
                 iWordStartIndex = iWordEndIndex + 1;
             }
 
-            // This yields the trailing filler, including a single leftover char that the loop
-            // condition skipped.
+            // This yields any trailing filler left after the loop.
             if (iPrevWordBreakIndex + 1 < _charCount)
                 yield return new Word(_text[(iPrevWordBreakIndex + 1)..], true, iPrevWordBreakIndex + 1, _charCount - 1);
         }
