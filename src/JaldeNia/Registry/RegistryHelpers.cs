@@ -53,7 +53,8 @@ namespace JaldeNia.Registry
 		/// </summary>
 		public static RegistryKey OpenOrCreateWritableSubKey(RegistryKey parentKey, string subKeyPath)
 		{
-			return parentKey.OpenSubKey(subKeyPath, true) ?? parentKey.CreateSubKey(subKeyPath);
+			// CreateSubKey opens an existing key for writing too.
+			return parentKey.CreateSubKey(subKeyPath);
 		}
 	}
 }
