@@ -4,8 +4,10 @@ using JaldeNia.Globalization;
 using JaldeNia.Globalization.WordBreaker;
 using JaldeNia.IO;
 using JaldeNia.Math;
+using JaldeNia.Progress;
 using JaldeNia.RTF;
 using JaldeNia.Strings;
+using JaldeNia.Threading.Progress;
 using JaldeNia.Version;
 using Xunit;
 
@@ -71,6 +73,7 @@ public class LibraryTests
 		Assert.Equal("Word Two", StringHelpers.TransformWordCase("word two", WordCase.ProperCase));
 		Assert.Equal("WORD", StringHelpers.TransformWordCase("word", WordCase.UpperCase));
 		Assert.Equal("12", StringHelpers.TransformWordCase("12", WordCase.UpperCase));
+		Assert.Equal("a, b", StringHelpers.WordWrappedJoin(new[] { "a", null, "b" }, ", ", 10, "\n"));
 	}
 
 	[Fact]
@@ -95,6 +98,8 @@ public class LibraryTests
 		Assert.Contains("Bold \\{x\\}", rtf);
 		Assert.Contains("\\u233?", rtf);
 		Assert.Throws<ArgumentNullException>(() => generator.AddRun(null, false, false, false));
+		generator.AddRun(new SimpleRtfGenerator.BulletListRun(new List<string> { "item" }) { BulletFont = "Wingdings" });
+		Assert.Contains("{\\f1 Wingdings;}", generator.GetRtf());
 		Assert.Equal(string.Empty, RichTextHelpers.GenerateMorphologyRtf("", "v", "f", false, "Arial", 10, Color.Black));
 	}
 
@@ -114,6 +119,9 @@ public class LibraryTests
 		Assert.True(FileFolderHelpers.DeleteFileIfExists(Path.Combine(folder, "c.txt")));
 		Assert.False(File.Exists(Path.Combine(folder, "c.txt")));
 		Assert.Throws<ArgumentNullException>(() => FileFolderHelpers.DeleteFileIfExists(" "));
+		// a path that can't be opened as a file is inaccessible, and its delete fails without throwing
+		Assert.True(FileFolderHelpers.IsFileLocked(folder));
+		Assert.False(FileFolderHelpers.DeleteFileNoErrors(folder, 20, 0));
 		Directory.Delete(folder, true);
 	}
 
@@ -131,6 +139,43 @@ public class LibraryTests
 		Assert.Throws<ArgumentOutOfRangeException>(() => MathHelpers.PowerOfTwo(31));
 		Assert.True(MathHelpers.FloatEqual(0.5f, 0.25f + 0.25f));
 		Assert.False(MathHelpers.FloatEqual(0.5f, 0.5001f));
+	}
+
+	[Fact]
+	public void ProgressReportsTheShareOfStepsAndDocuments()
+	{
+		var steps = new MultiStepProgress(new[] { new ProgressStep { PercentOfTotal = 50 }, new ProgressStep { PercentOfTotal = 50 } });
+		steps.Total = 200;
+		Assert.Equal(100, steps.GetThisStepPercentInt(200));
+		Assert.Equal(1, steps.GetThisStepPercentDouble(200));
+		Assert.Equal(50, steps.GetTotalPercentInt(200));
+		var documents = new MultiDocumentProgress(4);
+		documents.StartDocument(1);
+		documents.FinishCurrentDocument();
+		Assert.Equal(50, documents.GetTotalPercentInt(1));
+	}
+
+	[Fact]
+	public void TimedProgressDeliversReportsInOrderOneAtATime()
+	{
+		var seen = new List<int>();
+		int running = 0, overlaps = 0;
+		// built on a thread without a synchronization context, so handlers run on the thread pool
+		using var progress = Task.Run(() => new TimedProgress<SimpleProgressInfo>(TimeSpan.FromMilliseconds(100), info =>
+		{
+			if (Interlocked.Increment(ref running) > 1)
+				Interlocked.Increment(ref overlaps);
+			Thread.Sleep(5);
+			lock (seen)
+				seen.Add(info.Value);
+			Interlocked.Decrement(ref running);
+		})).Result;
+		for (int i = 0; i < 20; i++)
+			((IProgress<SimpleProgressInfo>)progress).Report(new SimpleProgressInfo(i, 20));
+		for (int wait = 0; wait < 100 && seen.Count < 20; wait++)
+			Thread.Sleep(50);
+		Assert.Equal(Enumerable.Range(0, 20), seen);
+		Assert.Equal(0, overlaps);
 	}
 
 	[Fact]

@@ -121,6 +121,12 @@ public class MigrationTests
 		var read = new JaldeNiaV3ConfigFileReader().Read(path);
 		Assert.Equal("1=2", read.GetSettingValue("main", "a"));
 		Assert.Equal(string.Join(Environment.NewLine, "x=y", "", ";note"), read.LanguagePairSections.Single().Contents);
+		// a first setting without a section doesn't take the others' section name with it
+		var mixed = new JaldeNiaV3ConfigFile();
+		mixed.AddSetting(null, "Z", "0");
+		mixed.AddSetting("Main", "A", "1");
+		new JaldeNiaV3ConfigFileWriter().Write(path, mixed);
+		Assert.Equal("1", new JaldeNiaV3ConfigFileReader().Read(path).GetSettingValue("Main", "A"));
 	}
 
 	[Fact]

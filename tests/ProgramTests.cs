@@ -93,6 +93,10 @@ public class ProgramTests
 		Assert.Equal(3, list.GetSelectedTools().Count);
 		list.ClearList();
 		Assert.Equal(0, list.Rows.Count);
+		// tools outside a group share the one product heading
+		list.AddTool(MigratedTool.JaldeNiaVisioTranslation, true);
+		list.AddTool(MigratedTool.JaldeNiaUtilities, true);
+		Assert.Equal(3, list.Rows.Count);
 	}
 
 	[Fact]
@@ -143,6 +147,11 @@ public class ProgramTests
 			Assert.False(LatestUpdatesNotifier.IsAutomaticCheckAllowed());
 			LatestUpdatesNotifier.Instance.CheckForUpdates(true);
 			Assert.Equal("", JaldeNia.Registry.RegistryHelpers.GetStringValue(Microsoft.Win32.RegistryHive.CurrentUser,
+				AppHelpers.VersionUpdateCheckRegKeyPath, AppHelpers.NextVersionCheckDateValueName, ""));
+			// "never check" stores a date that never comes due
+			Answer<VersionCheckDlg>(dialog => { dialog.Controls[0].Controls.OfType<CheckBox>().Last().Checked = true; dialog.DialogResult = DialogResult.OK; });
+			LatestUpdatesNotifier.ShowDialog(result, true, null);
+			Assert.Equal("9999-12-31 23:59:59Z", JaldeNia.Registry.RegistryHelpers.GetStringValue(Microsoft.Win32.RegistryHive.CurrentUser,
 				AppHelpers.VersionUpdateCheckRegKeyPath, AppHelpers.NextVersionCheckDateValueName, ""));
 		}
 		finally

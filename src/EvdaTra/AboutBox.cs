@@ -73,7 +73,7 @@ namespace EvdaTra
             Text = Resources.AboutBox_Title;
 
             lblAppTitle.Text = Resources.AppTitle;
-            lblAppVersion.Text = string.Format(Resources.AboutBox_VersionTemplate, "1.6");
+            lblAppVersion.Text = string.Format(Resources.AboutBox_VersionTemplate, LatestUpdatesNotifier.GetCurrentProductVersion());
 
             lnkVersionCheck.Text = Resources.AboutBox_CheckUpdates;
             lnkContactSupport.Text = Resources.AboutBox_ContactSupport;
@@ -92,9 +92,9 @@ namespace EvdaTra
 
             // layout labels
             int leftmostPosition = picLogo.Right + DISTANCE_FROM_LOGO;
-            // This reduces to ClientSize.Width - DISTANCE_FROM_CONTAINERBORDER_X, the right bound
-            // rather than a width: 146 + 476 - 138 - 16 = 468 for the designer sizes.
-            int maximumWidth = leftmostPosition + ClientSize.Width - picLogo.Right - (2 * DISTANCE_FROM_CONTAINERBORDER_X);
+            // The width between the logo and the right border, as in SetLabelMaximumSize:
+            // 476 - 138 - 16 = 322 for the designer sizes, so the labels end at 146 + 322 = 468.
+            int maximumWidth = ClientSize.Width - picLogo.Right - (2 * DISTANCE_FROM_CONTAINERBORDER_X);
 
             ControlLayoutHelpers.CenterHorizontally(lblAppTitle,        leftmostPosition, maximumWidth);
             ControlLayoutHelpers.CenterHorizontally(lblAppVersion,      leftmostPosition, maximumWidth);

@@ -31,8 +31,8 @@ namespace EvdaTra
                 DialogResult = DialogResult.OK;
             };
 
-            // Swallows typed characters so no text can be entered, while selecting and copying
-            // still work.
+            // Swallows typed characters; the box is also ReadOnly, so Delete, cut and paste change
+            // nothing either, while selecting and copying still work.
             txtDetails.KeyPress += (object sender, KeyPressEventArgs args) =>
             {
                 // Make the control effectively read-only
@@ -157,6 +157,7 @@ namespace EvdaTra
             this.txtDetails.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.txtDetails.Location = new System.Drawing.Point(11, 27);
             this.txtDetails.Name = "txtDetails";
+            this.txtDetails.ReadOnly = true;
             this.txtDetails.ScrollBars = System.Windows.Forms.RichTextBoxScrollBars.Vertical;
             this.txtDetails.Size = new System.Drawing.Size(501, 187);
             this.txtDetails.TabIndex = 1;

@@ -164,9 +164,11 @@ namespace EvdaTra
 		/// </summary>
 		private void OnTextboxEnter(object sender, EventArgs e)
 		{
-			// Puts the caret at the start of the text instead of selecting all of it on focus.
+			// Puts the caret at the start of the text instead of selecting all of it on focus, and
+			// scrolls back up to it.
 			txtExceptionMessage.SelectionStart = 0;
 			txtExceptionMessage.SelectionLength = 0;
+			txtExceptionMessage.ScrollToCaret();
 		}
 	}
 }

@@ -43,13 +43,14 @@ namespace EvdaTra
             // "section name".  If they are all the same there's no need
             // to write out "section name blocks".
             string name = null;
+            bool isFirstSetting = true;
             foreach (var setting in configFile.Settings)
             {
-                if (name == null)
+                if (isFirstSetting)
                 {
-                    // The first setting fixes the reference name; a null section name here is
-                    // replaced by the next one read.
+                    // The first setting fixes the reference name, a null section name included.
                     name = setting.SectionName;
+                    isFirstSetting = false;
                 }
                 else if (name != setting.SectionName)
                 {

@@ -179,18 +179,15 @@ namespace EvdaTra
          versionCheckDlg.ShowDialog();
 
          // Only an OK result with the interval controls shown stores a date; DoNotCheck stores
-         // nothing, so the next run checks again.
+         // the last date there is, so no automatic check comes due again.
          if (showDoNotCheckUpdatesControls && (versionCheckDlg.DialogResult == DialogResult.OK))
          {
             VersionCheckInterval checkInterval = versionCheckDlg.NextCheckInterval;
-            if (checkInterval != VersionCheckInterval.DoNotCheck)
-            {
-               DateTime nextCheckDate = GetNextCheckDate(checkInterval);
+            DateTime nextCheckDate = (checkInterval == VersionCheckInterval.DoNotCheck) ? DateTime.MaxValue : GetNextCheckDate(checkInterval);
 
-               // store date into registry in universal invariant format
-               string regValueInUniversalInvariantFormat = nextCheckDate.ToString("u", CultureInfo.InvariantCulture);
-               RegistryHelpers.SaveStringValue(RegistryHive.CurrentUser, AppHelpers.VersionUpdateCheckRegKeyPath, AppHelpers.NextVersionCheckDateValueName, regValueInUniversalInvariantFormat);
-            }
+            // store date into registry in universal invariant format
+            string regValueInUniversalInvariantFormat = nextCheckDate.ToString("u", CultureInfo.InvariantCulture);
+            RegistryHelpers.SaveStringValue(RegistryHive.CurrentUser, AppHelpers.VersionUpdateCheckRegKeyPath, AppHelpers.NextVersionCheckDateValueName, regValueInUniversalInvariantFormat);
          }
 
          versionCheckDlg.Dispose();

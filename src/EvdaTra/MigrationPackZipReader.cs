@@ -69,7 +69,10 @@ namespace EvdaTra
             // Setting the resolver to null stops the manifest from loading external entities or
             // DTDs while it is being parsed.
             xDoc.XmlResolver = null;
-            xDoc.Load(zipEntryPackXml.Open());
+            using (Stream packXmlStream = zipEntryPackXml.Open())
+            {
+                xDoc.Load(packXmlStream);
+            }
 
             if (cancellationToken.IsCancellationRequested)
             {

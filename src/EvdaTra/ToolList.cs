@@ -34,10 +34,10 @@ namespace EvdaTra
 		private const int IndentLevelsPerHierarchyLevel = 1;
 
 		/// <summary>
-		/// Group headings already added. While it is null or empty, the next JaldeNia tool also
-		/// adds the product heading.
+		/// Group headings already added.
 		/// </summary>
 		private HashSet<MigratedToolGroup> _toolGroups;
+		private bool _ttGroupAdded;
 		private bool _ttPlusGroupAdded;
 		private bool _isGridInitialized;
 		private iGCellStyle _mainCellStyle;
@@ -65,6 +65,7 @@ namespace EvdaTra
 		{
 			if (_toolGroups != null)
 				_toolGroups.Clear();
+			_ttGroupAdded = false;
 			_ttPlusGroupAdded = false;
 			Rows.Clear();
 		}
@@ -242,10 +243,11 @@ namespace EvdaTra
 			}
 			else if (product == MigratedProduct.JaldeNia)
 			{
-				if (_toolGroups == null || _toolGroups.Count == 0)
+				if (!_ttGroupAdded)
 				{
 					groupTitle = MigrationHelpers.GetProductTitleForEnum(product);
 					AddGroup(groupTitle, MigratedTool.None, isChecked);
+					_ttGroupAdded = true;
 				}
 
 				var toolGroup = MigrationHelpers.GetToolGroup(tool);

@@ -6,7 +6,7 @@ namespace EvdaTra
 	/// <summary>
 	/// Tells that a newer version exists: the latest version, the notes of the newer releases and a
 	/// way to the download page, and, when asked to, the choices not to check again for a week or a
-	/// month. Both buttons close it with OK; Yes opens the download page.
+	/// month, or never again. Both buttons close it with OK; Yes opens the download page.
 	/// </summary>
 	internal class VersionCheckDlg : Form
 	{
@@ -14,6 +14,7 @@ namespace EvdaTra
 		private readonly TextBox txtChanges = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical, Size = new Size(460, 160) };
 		private readonly CheckBox chkWeek = new CheckBox { AutoSize = true, Text = Resources.VersionCheck_Choice_DoNotCheckUpdates_Week, Visible = false };
 		private readonly CheckBox chkMonth = new CheckBox { AutoSize = true, Text = Resources.VersionCheck_Choice_DoNotCheckUpdates_Month, Visible = false };
+		private readonly CheckBox chkNever = new CheckBox { AutoSize = true, Text = Resources.VersionCheck_Label_DoNotCheckUpdates, Visible = false };
 
 		public VersionCheckDlg()
 		{
@@ -27,8 +28,12 @@ namespace EvdaTra
 			var btnYes = new Button { Text = Resources.Button_Yes, DialogResult = DialogResult.OK };
 			var btnNo = new Button { Text = Resources.Button_No, DialogResult = DialogResult.OK };
 			btnYes.Click += (sender, e) => AppHelpers.OpenWebsite(AppHelpers.PRODUCT_DOWNLOAD_URL);
-			chkWeek.CheckedChanged += (sender, e) => chkMonth.Checked &= !chkWeek.Checked;
-			chkMonth.CheckedChanged += (sender, e) => chkWeek.Checked &= !chkMonth.Checked;
+			CheckBox[] choices = { chkWeek, chkMonth, chkNever };
+			foreach (CheckBox choice in choices)
+			{
+				// Ticking one choice clears the others.
+				choice.CheckedChanged += (sender, e) => { foreach (CheckBox other in choices) other.Checked &= other == sender || !((CheckBox)sender).Checked; };
+			}
 
 			var buttons = new FlowLayoutPanel { AutoSize = true, Anchor = AnchorStyles.Right };
 			buttons.Controls.AddRange(new Control[] { btnYes, btnNo });
@@ -41,6 +46,7 @@ namespace EvdaTra
 				new Label { AutoSize = true, MaximumSize = new Size(460, 0), Text = Resources.VersionCheck_NotUsingLatestVersion_Para2_Tpl },
 				chkWeek,
 				chkMonth,
+				chkNever,
 				buttons });
 			Controls.Add(panel);
 			AcceptButton = btnYes;
@@ -60,15 +66,15 @@ namespace EvdaTra
 
 		public bool ShowDoNotCheckUpdatesControls
 		{
-			set { chkWeek.Visible = chkMonth.Visible = value; }
+			set { chkWeek.Visible = chkMonth.Visible = chkNever.Visible = value; }
 		}
 
 		/// <summary>
-		/// DoNotCheck when neither choice is ticked: no date is stored then.
+		/// The choice ticked; Day when none is, so the next check is tomorrow.
 		/// </summary>
 		public VersionCheckInterval NextCheckInterval
 		{
-			get { return chkWeek.Checked ? VersionCheckInterval.Week : chkMonth.Checked ? VersionCheckInterval.Month : VersionCheckInterval.DoNotCheck; }
+			get { return chkWeek.Checked ? VersionCheckInterval.Week : chkMonth.Checked ? VersionCheckInterval.Month : chkNever.Checked ? VersionCheckInterval.DoNotCheck : VersionCheckInterval.Day; }
 		}
 	}
 }

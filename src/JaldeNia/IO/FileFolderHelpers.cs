@@ -81,11 +81,11 @@ namespace JaldeNia.IO
                     if (namePart == "*")
                         namePart = "";
                     else if (namePart != string.Empty)
-                        namePart = "^" + namePart.Replace(".", "\\.").Replace("*", ".*").Replace("?", ".?");
+                        namePart = "^" + Regex.Escape(namePart).Replace("\\*", ".*").Replace("\\?", ".?");
 
                     // Worked example: "*.jp?" gives "\.jp.?$", and "?" matches zero or one
                     // character, not exactly one.
-                    extPart = extPart.Replace(".", "\\.").Replace("*", ".*").Replace("?", ".?");
+                    extPart = Regex.Escape(extPart).Replace("\\*", ".*").Replace("\\?", ".?");
 
                     // Anchored only at the end when there is no name part, so ".jpg" also matches
                     // "photo.jpg".
@@ -476,7 +476,7 @@ namespace JaldeNia.IO
                 // Also fails on a read-only file or one the process cannot write to.
                 fileStream = File.Open(filePath, FileMode.Open, FileAccess.ReadWrite, FileShare.None);
             }
-            catch (IOException)
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
             {
                 //the file is unavailable because it is:
                 //still being written to
@@ -531,12 +531,11 @@ namespace JaldeNia.IO
                 // True only when the delete did not throw.
                 return true; // got the deletion, so return.
             }
-            catch (IOException)
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
             {
-                // This will happen if the file is locked for a long time.
+                // This will happen if the file is locked for a long time, or access is denied.
             }
 
-            // An access error is not caught here and goes to the caller.
             return false;
         }
     }

@@ -37,11 +37,11 @@ namespace JaldeNia.Logging
         {
             // Null is stored as given.
             Message = message;
-            // DateTime.Now is read twice, so a log made exactly at midnight can get a date and
-            // time from different days.
-            LogDate = DateTime.Now.ToString("yyyy-MM-dd");
+            // DateTime.Now is read once, so date and time always belong to the same day.
+            DateTime now = DateTime.Now;
+            LogDate = now.ToString("yyyy-MM-dd");
             // HH is the 24-hour clock and fff is milliseconds, for example 14:05:09.123.
-            LogTime = DateTime.Now.ToString("HH:mm:ss.fff");
+            LogTime = now.ToString("HH:mm:ss.fff");
             // Level is stored as given.
             Level = level;
         }

@@ -259,7 +259,7 @@ namespace JaldeNia.Progress
                 _previousDocumentsPercent = 100;
                 return;
             }
-            _previousDocumentsPercent = (100.0d / _documentCount) * (_documentIndex + 1);
+            _previousDocumentsPercent = (100.0d / _documentCount) * _documentIndex;
         }
 
         private void FireProgress(double percentInCurrentDocument)

@@ -142,9 +142,9 @@ namespace JaldeNia.Progress
             // if the we aren't in range for the _steps collection, simply return an error code
             if (_currentStep < 0 || _currentStep >= _steps.Count) return 0;
 
-            // This result is scaled by the step's PercentOfTotal, not to 100: with a 50 percent
-            // step, Total 200 and value 200, it returns 50.
-            if (_steps[_currentStep].Total > 0) return Convert.ToInt32(System.Math.Truncate(value * _steps[_currentStep].PercentOfTotal / _steps[_currentStep].Total));
+            // Scaled to 100 whatever the step's PercentOfTotal: with a 50 percent step, Total 200
+            // and value 200, it returns 100.
+            if (_steps[_currentStep].Total > 0) return Convert.ToInt32(System.Math.Truncate(value * 100.0 / _steps[_currentStep].Total));
             else return 100;
         }
 
@@ -158,9 +158,8 @@ namespace JaldeNia.Progress
             // if the we aren't in range for the _steps collection, simply return an error code
             if (_currentStep < 0 || _currentStep >= _steps.Count) return 0;
 
-            // Divided by 100 after the PercentOfTotal scaling, so a 50 percent step at its Total
-            // returns 0.5 rather than 1.
-            if (_steps[_currentStep].Total > 0) return value * _steps[_currentStep].PercentOfTotal / _steps[_currentStep].Total / 100;
+            // The step's own fraction, so a 50 percent step at its Total returns 1.
+            if (_steps[_currentStep].Total > 0) return (double)value / _steps[_currentStep].Total;
             else return 1;
         }
 

@@ -786,6 +786,9 @@ namespace JaldeNia.RTF
 			if(run == null)
 				throw new ArgumentNullException("run");
 
+			// A bullet list needs its bullet font in the font table, as with AddBulletList.
+			if(run.Type == SimpleRichTextRunType.BulletList)
+				_useBulletList = true;
 			_runs.Add(run);
 		}
 
@@ -881,9 +884,7 @@ namespace JaldeNia.RTF
 
 			string fonttbl = @"{\fonttbl ";
 			fonttbl += string.Format(@"{{\f0 {0};}}", primaryFontName);
-			// Entries other than the primary font are written only when AddBulletList was used. A
-			// BulletListRun added through AddRun(run) gets a table index but no matching \fonttbl
-			// entry.
+			// Entries other than the primary font are written only once a bullet list was added.
 			if (_useBulletList)
 			{
 				foreach (var font in _fontTable)

@@ -33,6 +33,8 @@ namespace JaldeNia.Strings
 				}
 
 				_tagName = value;
+				// The pattern is built anew for the new tag at the next Deserialize.
+				regex = null;
 			}
 		}
 
@@ -110,8 +112,8 @@ namespace JaldeNia.Strings
 				return;
 			}
 
-			// The pattern is built once from the tag name current at the first Deserialize call
-			// and then cached; changing TagName later does not rebuild it. The lazy match with
+			// The pattern is built from the tag name at the first Deserialize call after TagName
+			// was set, and then cached. The lazy match with
 			// Singleline stops at the first closing tag and lets items span lines.
 			regex = new Regex($"<{this.TagName}>(.*?)</{this.TagName}>", RegexOptions.Compiled | RegexOptions.Singleline);
 		}

@@ -51,9 +51,8 @@ namespace JaldeNia.Strings
 			var line = string.Empty;
 			foreach (string value in values)
 			{
-				// Empty values are skipped so they add no stray separators, but null values are
-				// not skipped.
-				if (value == string.Empty)
+				// Empty and null values are skipped so they add no stray separators.
+				if (string.IsNullOrEmpty(value))
 				{
 					continue;
 				}
@@ -569,7 +568,7 @@ namespace JaldeNia.Strings
 			// throws rather than returning empty.
 			if (count <= 0)
 			{
-				throw new ArgumentNullException(nameof(count));
+				throw new ArgumentOutOfRangeException(nameof(count));
 			}
 
 			if (String.IsNullOrEmpty(input))

@@ -21,11 +21,11 @@ public static class ControlLayoutHelpers
     }
 
     /// <summary>
-    /// Centres the control between a left and a right bound.
+    /// Centres the control in the given width, starting at the left bound.
     /// </summary>
-    public static void CenterHorizontally(Control control, int left, int right)
+    public static void CenterHorizontally(Control control, int left, int width)
     {
-        control.Left = left + (right - left - control.Width) / 2;
+        control.Left = left + (width - control.Width) / 2;
     }
 
     /// <summary>

@@ -122,6 +122,8 @@ public partial class FormProgressIndicator : UserControl
     }
 
 
+    private bool _showCancelButton;
+
     /// <summary>
     /// Visibility of <see cref="btnCancel"/> (visible/invisible).
     /// </summary>
@@ -130,10 +132,11 @@ public partial class FormProgressIndicator : UserControl
     [Category("Appearance")]
     public bool ShowCancelButton
     {
-        get => btnCancel.Visible;
+        // The stored choice: btnCancel.Visible reads false while the control is not shown.
+        get => _showCancelButton;
         set
         {
-            btnCancel.Visible = value;
+            _showCancelButton = btnCancel.Visible = value;
             LayoutControls();
         }
     }
@@ -223,11 +226,11 @@ public partial class FormProgressIndicator : UserControl
     {
         if (!(Parent is ContainerControl))
             return;
-        // The centre is computed in the rectangle's own coordinates and assigned to Location,
-        // which is relative to the parent; for example Left 0 and Right 300 with Width 100 give X
-        // = 100.
+        // The centre is computed in the rectangle's screen coordinates and turned into the
+        // parent's client coordinates for Location; for example Left 0 and Right 300 with Width
+        // 100 give a screen X of 100.
         var pt = new Point(boundingRectange.Left + (boundingRectange.Right - boundingRectange.Left - Width) / 2, boundingRectange.Top + (boundingRectange.Bottom - boundingRectange.Top - Height) / 2);
-        Location = pt;
+        Location = Parent.PointToClient(pt);
     }
 
 

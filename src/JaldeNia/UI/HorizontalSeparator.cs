@@ -79,7 +79,7 @@ public class HorizontalSeparator : Label
 
     public class HorizontalSeparatorDesigner : ControlDesigner
     {
-        private HorizontalSeparatorDesigner() : base()
+        public HorizontalSeparatorDesigner() : base()
         {
             AutoResizeHandles = true;
         }

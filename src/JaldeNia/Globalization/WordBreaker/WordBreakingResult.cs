@@ -73,7 +73,7 @@ namespace JaldeNia.Globalization.WordBreaker
         /// <summary>Return an enumerator that iterates through the collection.</summary>
         public IEnumerator<Word> GetEnumerator()
         {
-            if (_text == string.Empty)
+            if (string.IsNullOrEmpty(_text))
                 yield break;
             if (_text.Length != _charCount)
                 throw new InvalidOperationException("Word.Length != charCount");

@@ -5,9 +5,10 @@ using System.Threading;
 namespace JaldeNia.Threading.Progress
 {
 	/// <summary>
-	/// Buffers reports and delivers them in batches on each timer tick, in report order.
+	/// Buffers reports and delivers them in batches on each timer tick, in report order. Dispose
+	/// stops the timer, whose callback otherwise keeps the object alive.
 	/// </summary>
-	class TimedProgress<T> : IProgress<T> where T : class, IProgressInfo
+	class TimedProgress<T> : IProgress<T>, IDisposable where T : class, IProgressInfo
 	{
 		private readonly SynchronizationContext m_synchronizationContext;
 		private readonly Action<T> m_handler;
@@ -29,6 +30,11 @@ namespace JaldeNia.Threading.Progress
 		}
 
 		~TimedProgress()
+		{
+			if(_timer != null) { _timer.Dispose(); }
+		}
+
+		public void Dispose()
 		{
 			if(_timer != null) { _timer.Dispose(); }
 		}
@@ -64,28 +70,32 @@ namespace JaldeNia.Threading.Progress
 			{
 				lock(_progressInfoQueue)
 				{
+					var items = new List<T>();
 					while(_progressInfoQueue.Count > 0)
 					{
 						T item = _progressInfoQueue.Dequeue();
-
-						// Post only queues the call, so the lock is held while posting and
-						// released before handlers run.
-						m_synchronizationContext.Post(m_invokeHandlers,
-						                              item);
+						items.Add(item);
 					}
+
+					// One post carries the whole batch, so its handlers run one after another in
+					// report order even on the thread pool. Post only queues the call, so the lock
+					// is held while posting and released before handlers run.
+					m_synchronizationContext.Post(m_invokeHandlers,
+					                              items);
 				}
 			}
 		}
 
 		private void InvokeHandlers(Object state)
 		{
-			var value = (T)state;
-
 			var handler  = m_handler;
 			var changedEvents = ProgressChanged;
 
-			if(handler != null) { handler(value); }
-			if(changedEvents != null) { changedEvents(this, value); }
+			foreach(T value in (List<T>)state)
+			{
+				if(handler != null) { handler(value); }
+				if(changedEvents != null) { changedEvents(this, value); }
+			}
 		}
 	}
 }
