@@ -178,12 +178,11 @@ namespace EvdaTra
          // Modal; the registry is written only after the user closes the dialog.
          versionCheckDlg.ShowDialog();
 
-         // Only an OK result with the interval controls shown stores a date; DoNotCheck stores
-         // the last date there is, so no automatic check comes due again.
+         // Only an OK result with the interval controls shown stores a date.
          if (showDoNotCheckUpdatesControls && (versionCheckDlg.DialogResult == DialogResult.OK))
          {
             VersionCheckInterval checkInterval = versionCheckDlg.NextCheckInterval;
-            DateTime nextCheckDate = (checkInterval == VersionCheckInterval.DoNotCheck) ? DateTime.MaxValue : GetNextCheckDate(checkInterval);
+            DateTime nextCheckDate = GetNextCheckDate(checkInterval);
 
             // store date into registry in universal invariant format
             string regValueInUniversalInvariantFormat = nextCheckDate.ToString("u", CultureInfo.InvariantCulture);
@@ -256,6 +255,12 @@ namespace EvdaTra
 
       private static DateTime GetNextCheckDate(VersionCheckInterval interval)
       {
+         if (interval == VersionCheckInterval.DoNotCheck)
+         {
+            // The last date there is, so no automatic check comes due again.
+            return DateTime.MaxValue;
+         }
+
          DateTime today;
          if (interval == VersionCheckInterval.Week)
          {

@@ -31,7 +31,7 @@ namespace JaldeNia.Threading.Progress
 
 		~TimedProgress()
 		{
-			if(_timer != null) { _timer.Dispose(); }
+			Dispose();
 		}
 
 		public void Dispose()
