@@ -295,7 +295,7 @@ public static class AppHelpers
 		{
 			try
 			{
-				var matcher = new Regex(regexRule);
+				new Regex(regexRule);
 				return true;
 			}
 			catch (ArgumentException)

@@ -32,7 +32,7 @@ namespace EvdaTra
 			foreach (CheckBox choice in choices)
 			{
 				// Ticking one choice clears the others.
-				choice.CheckedChanged += (sender, e) => { foreach (CheckBox other in choices) other.Checked &= other == sender || !((CheckBox)sender).Checked; };
+				choice.CheckedChanged += (sender, e) => { foreach (CheckBox other in choices) other.Checked &= other == choice || !choice.Checked; };
 			}
 
 			var buttons = new FlowLayoutPanel { AutoSize = true, Anchor = AnchorStyles.Right };

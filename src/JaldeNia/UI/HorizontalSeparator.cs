@@ -93,8 +93,7 @@ public class HorizontalSeparator : Label
             {
                 // Top and bottom sizing are left out, so the designer shows only the left and
                 // right handles.
-                var s = SelectionRules.RightSizeable | SelectionRules.LeftSizeable | SelectionRules.Moveable;
-                return s;
+                return SelectionRules.RightSizeable | SelectionRules.LeftSizeable | SelectionRules.Moveable;
             }
         }
     }
