@@ -70,12 +70,8 @@ namespace JaldeNia.Threading.Progress
 			{
 				lock(_progressInfoQueue)
 				{
-					var items = new List<T>();
-					while(_progressInfoQueue.Count > 0)
-					{
-						T item = _progressInfoQueue.Dequeue();
-						items.Add(item);
-					}
+					var items = new List<T>(_progressInfoQueue);
+					_progressInfoQueue.Clear();
 
 					// One post carries the whole batch, so its handlers run one after another in
 					// report order even on the thread pool. Post only queues the call, so the lock
